@@ -368,7 +368,7 @@ namespace Rcb4{
     }
     public static byte[] MixingSourceRead(int id, int port, int mix_src)
     {
-      if ((port != 0) && (port != 1) && (mix_src != 0) && (mix_src != 1)) {
+      if (((port != 0) && (port != 1)) || ((mix_src != 0) && (mix_src != 1))) {
         throw new ArgumentOutOfRangeException();
       }
       int ics_id = id * 2 + port;
@@ -385,7 +385,7 @@ namespace Rcb4{
     }
     public static byte[] MixingRatioRead(int id, int port, int mix_src)
     {
-      if ((port != 0) && (port != 1) && (mix_src != 0) && (mix_src != 1)) {
+      if (((port != 0) && (port != 1)) || ((mix_src != 0) && (mix_src != 1))) {
         throw new ArgumentOutOfRangeException();
       }
       int ics_id = id * 2 + port;

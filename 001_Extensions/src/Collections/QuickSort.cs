@@ -45,5 +45,31 @@ namespace Extensions.Collections
         return;
       Sorting(pivotPoint + 1, end);
     }
+
+    /// <summary>
+    /// Partitions the inclusive range beg to end around input[beg]: smaller values go before it,
+    /// the rest after it. Returns the pivot's final position.
+    /// </summary>
+    private int getPivotPoint(int beg, int end)
+    {
+      T temp;
+      int pivotPoint = beg;
+      for (int index = beg + 1; index <= end; ++index)
+      {
+        if (input[index].CompareTo(input[beg]) < 0)
+        {
+          ++pivotPoint;
+          temp = input[pivotPoint];
+          input[pivotPoint] = input[index];
+          input[index] = temp;
+        }
+      }
+      if (pivotPoint == beg)
+        return beg;
+      temp = input[beg];
+      input[beg] = input[pivotPoint];
+      input[pivotPoint] = temp;
+      return pivotPoint;
+    }
   }
 }
