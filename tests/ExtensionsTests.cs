@@ -73,7 +73,7 @@ namespace Tests{
       list.Delimiter = ";";
       list.CommaText = "a;;\"b\";a";
       Assert.Equal(4, list.Count);
-      Assert.Equal("a,,b,a", list.CommaText);
+      Assert.Equal("a;;b;a", list.CommaText);
       list.RemoveDuplication();
       Assert.Equal(new[] { "a", "", "b" }, list.ToStringArray());
       list.AllowEmptyEntry = false;
@@ -125,6 +125,10 @@ namespace Tests{
         Assert.Equal("b2", File.ReadAllText(Path.Combine(dest, "sub", "b.txt")));
 
         Assert.Equal(2, FileEx.GetFileList(dest, "*.txt").Length);
+
+        Directory.Delete(Path.Combine(dest, "sub"), true);
+        File.WriteAllText(Path.Combine(dest, "sub"), "a file where the folder goes");
+        Assert.Throws<IOException>(() => FileEx.CopyDirectory(src, dest));
       } finally {
         Directory.Delete(root, true);
       }

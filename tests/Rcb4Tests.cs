@@ -112,5 +112,12 @@ namespace Tests{
       Assert.Contains("無効なフォーマット", Assert.Throws<ArgumentException>(() => Command.MoveComToRam(0, new byte[249])).Message);
       Assert.Equal(0xFF, Command.MoveComToRam(0, new byte[248])[0]);
     }
+
+    [Fact]
+    public void KeyCodesAreThePrefixPlusTheButtonBits()
+    {
+      foreach (Krc.ExtKeyCodes key in Enum.GetValues<Krc.ExtKeyCodes>())
+        Assert.Equal(0xF000 + (int)key, (int)Enum.Parse<Krc.KeyCodes>(key.ToString()));
+    }
   }
 }

@@ -51,10 +51,10 @@ namespace Rcb4
             /// Neutral is the bare 0xF000 prefix with no button bit set.
             /// </summary>
             Neutral     = 61440,
-            Shift1      = 61696,
-            Shift2      = 61952,
-            Shift3      = 62464,
-            Shift4      = 63488,
+            Shift1      = 61952,
+            Shift2      = 62464,
+            Shift3      = 63488,
+            Shift4      = 65536,
             Up          = 61441,
             Down        = 61442,
             Right       = 61444,

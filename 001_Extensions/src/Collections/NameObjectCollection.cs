@@ -228,12 +228,12 @@ namespace Extensions.Collections
     public void Swap(string key, DictionaryEntry value)
     {
       NameObjectCollection values = new NameObjectCollection();
-      foreach (string allKey in this.AllKeys)
+      for (int index = 0; index < this.Count; ++index)
       {
-        if (allKey == key)
+        if (this[index].Key as string == key)
           values.Add(value);
         else
-          values.Add(allKey, this[allKey]);
+          values.Add(this[index]);
       }
       this.Clear();
       this.AddRange(values);
@@ -273,14 +273,14 @@ namespace Extensions.Collections
       if (!this.Contains(src) || !this.Contains(dest))
         throw new ArgumentOutOfRangeException(MethodBase.GetCurrentMethod().Name);
       NameObjectCollection values = new NameObjectCollection();
-      foreach (string allKey in this.AllKeys)
+      for (int index = 0; index < this.Count; ++index)
       {
-        if (allKey == src)
+        if (this[index].Key as string == src)
           values.Add(dest, this[dest]);
-        else if (allKey == dest)
+        else if (this[index].Key as string == dest)
           values.Add(src, this[src]);
         else
-          values.Add(allKey, this[allKey]);
+          values.Add(this[index]);
       }
       this.Clear();
       this.AddRange(values);

@@ -64,8 +64,7 @@ namespace Extensions.Collections
           for (int index = 0; index < stringArray.Length; ++index)
             stringArray[index] = "\"" + stringArray[index] + "\"";
         }
-        // The getter always joins with a comma, whatever Delimiter is set to.
-        return string.Join(",", stringArray);
+        return string.Join(this.delimiter, stringArray);
       }
       set
       {

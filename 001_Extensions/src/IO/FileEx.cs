@@ -48,6 +48,7 @@ namespace Extensions.IO
       }
       catch
       {
+        throw;
       }
     }
 
