@@ -137,37 +137,36 @@ namespace Extensions.Collections
 		{
 			string text = string.Empty;
 			if (str == null) return;
-			foreach (string text2 in str)
+			foreach (string item in str)
 			{
 				if (text == string.Empty)
 				{
-					text = text2.Trim(new []{'\r', '\n', ' ', '\t'});
+					text = item.Trim(new []{'\r', '\n', ' ', '\t'});
 				}
 				else
 				{
-					text = text + delimiter + text2.Trim(new []{'\r', '\n', ' ', '\t'});
+					text = text + delimiter + item.Trim(new []{'\r', '\n', ' ', '\t'});
 				}
 			}
-			{
-				string text2 = string.Empty;
-				if (Count != 0)
-				{
-					if (text != string.Empty)
-					{
-						text2 = CommaText + delimiter + text;
-					}
-					else
-					{
-						text2 = CommaText;
-					}
-				}
-				else if (text != string.Empty)
-				{
-					text2 = text;
-				}
 
-				CommaText = text2;
+			string newText = string.Empty;
+			if (Count != 0)
+			{
+				if (text != string.Empty)
+				{
+					newText = CommaText + delimiter + text;
+				}
+				else
+				{
+					newText = CommaText;
+				}
 			}
+			else if (text != string.Empty)
+			{
+				newText = text;
+			}
+
+			CommaText = newText;
 		}
 
 		public void Append(params byte[] b)

@@ -32,8 +32,8 @@ namespace Extensions.Collections
     {
       // Every key must be a string, or the cast throws. IsReadOnly is set only after all entries
       // are added, so the adds are allowed.
-      foreach (DictionaryEntry dictionaryEntry in d)
-        this.BaseAdd((string) dictionaryEntry.Key, dictionaryEntry.Value);
+      foreach (DictionaryEntry entry in d)
+        this.BaseAdd((string) entry.Key, entry.Value);
       this.IsReadOnly = bReadOnly;
     }
 
@@ -74,10 +74,10 @@ namespace Extensions.Collections
     {
       get
       {
-        List<string> stringList = new List<string>();
-        stringList.AddRange((IEnumerable<string>) this.BaseGetAllKeys());
-        stringList.Reverse();
-        return stringList.ToArray();
+        List<string> keys = new List<string>();
+        keys.AddRange(this.BaseGetAllKeys());
+        keys.Reverse();
+        return keys.ToArray();
       }
     }
 
@@ -136,32 +136,24 @@ namespace Extensions.Collections
     /// </summary>
     public bool Contains(string key)
     {
-      bool flag = false;
       if (key == string.Empty)
         return false;
-      foreach (string allKey in this.AllKeys)
+      foreach (string existingKey in this.AllKeys)
       {
-        if (allKey == key)
-        {
-          flag = true;
-          break;
-        }
+        if (existingKey == key)
+          return true;
       }
-      return flag;
+      return false;
     }
 
     public int IndexOf(string key)
     {
-      int num = -1;
       for (int index = 0; index < this.Count; ++index)
       {
         if (this[index].Key as string == key)
-        {
-          num = index;
-          break;
-        }
+          return index;
       }
-      return num;
+      return -1;
     }
 
     /// <summary>
@@ -180,13 +172,13 @@ namespace Extensions.Collections
     public void Insert(int index, DictionaryEntry value)
     {
       if (index >= this.Count || index < 0)
-        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", (object) MethodBase.GetCurrentMethod().Name));
+        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", MethodBase.GetCurrentMethod().Name));
       NameObjectCollection values = new NameObjectCollection();
-      for (int index1 = 0; index1 < index; ++index1)
-        values.Add(this[index1]);
+      for (int i = 0; i < index; ++i)
+        values.Add(this[i]);
       values.Add(value);
-      for (int index1 = index; index1 < this.Count; ++index1)
-        values.Add(this[index1]);
+      for (int i = index; i < this.Count; ++i)
+        values.Add(this[i]);
       // Clear and re-add is how the new order is applied, because the base class can only append.
       this.Clear();
       this.AddRange(values);
@@ -195,12 +187,12 @@ namespace Extensions.Collections
     public void RemoveAt(int index)
     {
       if (index >= this.Count || index < 0)
-        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", (object) MethodBase.GetCurrentMethod().Name));
+        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", MethodBase.GetCurrentMethod().Name));
       NameObjectCollection values = new NameObjectCollection();
-      for (int index1 = 0; index1 < index; ++index1)
-        values.Add(this[index1]);
-      for (int index1 = index + 1; index1 < this.Count; ++index1)
-        values.Add(this[index1]);
+      for (int i = 0; i < index; ++i)
+        values.Add(this[i]);
+      for (int i = index + 1; i < this.Count; ++i)
+        values.Add(this[i]);
       this.Clear();
       this.AddRange(values);
     }
@@ -211,13 +203,13 @@ namespace Extensions.Collections
     public void Swap(int index, DictionaryEntry value)
     {
       if (index >= this.Count || index < 0)
-        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", (object) MethodBase.GetCurrentMethod().Name));
+        throw new ArgumentOutOfRangeException("int index", string.Format("{0}: index number is smaller than 0 or bigger than this.Count.", MethodBase.GetCurrentMethod().Name));
       NameObjectCollection values = new NameObjectCollection();
-      for (int index1 = 0; index1 < index; ++index1)
-        values.Add(this[index1]);
+      for (int i = 0; i < index; ++i)
+        values.Add(this[i]);
       values.Add(value);
-      for (int index1 = index + 1; index1 < this.Count; ++index1)
-        values.Add(this[index1]);
+      for (int i = index + 1; i < this.Count; ++i)
+        values.Add(this[i]);
       this.Clear();
       this.AddRange(values);
     }
@@ -248,15 +240,15 @@ namespace Extensions.Collections
       // throws for them.
       if (src > this.Count || dest > this.Count)
         throw new ArgumentOutOfRangeException(MethodBase.GetCurrentMethod().Name);
-      DictionaryEntry dictionaryEntry1 = this[src];
-      DictionaryEntry dictionaryEntry2 = this[dest];
+      DictionaryEntry srcEntry = this[src];
+      DictionaryEntry destEntry = this[dest];
       NameObjectCollection values = new NameObjectCollection();
       for (int index = 0; index < this.Count; ++index)
       {
         if (index == src)
-          values.Add(dictionaryEntry2);
+          values.Add(destEntry);
         else if (index == dest)
-          values.Add(dictionaryEntry1);
+          values.Add(srcEntry);
         else
           values.Add(this[index]);
       }
@@ -321,7 +313,7 @@ namespace Extensions.Collections
     {
       try
       {
-        this.Swap(src, new DictionaryEntry((object) dest, this[src]));
+        this.Swap(src, new DictionaryEntry(dest, this[src]));
       }
       catch
       {

@@ -71,17 +71,17 @@ namespace Extensions.Collections
         // Setting the text replaces the whole list. It splits on Delimiter and strips surrounding
         // double quotes from each item.
         this.Clear();
-        string[] strArray = new string[1]{ this.delimiter };
+        string[] separators = new string[1]{ this.delimiter };
         // When empty entries are allowed, "a,,b" gives three items, the middle one empty.
         if (this.allowEmptyEntry)
         {
-          foreach (string str in value.Split(strArray, StringSplitOptions.None))
-            this.Add((object) str.Trim('"'));
+          foreach (string str in value.Split(separators, StringSplitOptions.None))
+            this.Add(str.Trim('"'));
         }
         else
         {
-          foreach (string str in value.Split(strArray, StringSplitOptions.RemoveEmptyEntries))
-            this.Add((object) str.Trim('"'));
+          foreach (string str in value.Split(separators, StringSplitOptions.RemoveEmptyEntries))
+            this.Add(str.Trim('"'));
         }
       }
     }
@@ -93,10 +93,10 @@ namespace Extensions.Collections
 
     public string[] ToStringReverseArray()
     {
-      string[] strArray = new string[this.Count];
+      string[] reversed = new string[this.Count];
       for (int index = 0; index < this.Count; ++index)
-        strArray[index] = (string) this[this.Count - 1 - index];
-      return strArray;
+        reversed[index] = (string) this[this.Count - 1 - index];
+      return reversed;
     }
 
     /// <summary>
@@ -104,13 +104,13 @@ namespace Extensions.Collections
     /// </summary>
     public string[] UniqueItemStrings()
     {
-      List<string> stringList = new List<string>();
-      foreach (string allString in this.ToStringArray())
+      List<string> unique = new List<string>();
+      foreach (string item in this.ToStringArray())
       {
-        if (!stringList.Contains(allString))
-          stringList.Add(allString);
+        if (!unique.Contains(item))
+          unique.Add(item);
       }
-      return stringList.ToArray();
+      return unique.ToArray();
     }
 
     public static string Dump(string[] list)
@@ -124,42 +124,42 @@ namespace Extensions.Collections
     public string Dump()
     {
       StringBuilder stringBuilder = new StringBuilder();
-      foreach (string allString in this.ToStringArray())
-        stringBuilder.AppendLine(allString);
+      foreach (string item in this.ToStringArray())
+        stringBuilder.AppendLine(item);
       return stringBuilder.ToString();
     }
 
     public static object[] UniqueObjects(object[] array)
     {
-      List<object> objectList = new List<object>();
+      List<object> unique = new List<object>();
       foreach (object obj in array)
       {
-        if (!objectList.Contains(obj))
-          objectList.Add(obj);
+        if (!unique.Contains(obj))
+          unique.Add(obj);
       }
-      return objectList.ToArray();
+      return unique.ToArray();
     }
 
     public static string[] UniqueStrings(List<string> array)
     {
-      List<string> stringList = new List<string>();
+      List<string> unique = new List<string>();
       foreach (string str in array)
       {
-        if (!stringList.Contains(str))
-          stringList.Add(str);
+        if (!unique.Contains(str))
+          unique.Add(str);
       }
-      return stringList.ToArray();
+      return unique.ToArray();
     }
 
     public static string[] UniqueStrings(string[] array)
     {
-      List<string> stringList = new List<string>();
+      List<string> unique = new List<string>();
       foreach (string str in array)
       {
-        if (!stringList.Contains(str))
-          stringList.Add(str);
+        if (!unique.Contains(str))
+          unique.Add(str);
       }
-      return stringList.ToArray();
+      return unique.ToArray();
     }
 
     /// <summary>
@@ -168,17 +168,17 @@ namespace Extensions.Collections
     /// </summary>
     public void RemoveDuplication()
     {
-      List<string> stringList = new List<string>();
+      List<string> seen = new List<string>();
       for (int index = 0; index < this.Count; ++index)
       {
-        if (stringList.Contains((string) this[index]))
+        if (seen.Contains((string) this[index]))
         {
           this.RemoveAt(index);
           --index;
         }
         else
         {
-          stringList.Add((string) this[index]);
+          seen.Add((string) this[index]);
         }
       }
     }

@@ -28,27 +28,18 @@ namespace Extensions.IO
       }
       // A separator is appended so file and folder names can simply be concatenated.
       if (destDir[destDir.Length - 1] != Path.DirectorySeparatorChar)
-        destDir = destDir + (object) Path.DirectorySeparatorChar;
-      try
+        destDir = destDir + Path.DirectorySeparatorChar;
+      foreach (string directory in Directory.GetDirectories(srcDir))
+        FileEx.CopyDirectory(directory, destDir + Path.GetFileName(directory));
+      foreach (string file in Directory.GetFiles(srcDir))
       {
-        foreach (string directory in Directory.GetDirectories(srcDir))
-          FileEx.CopyDirectory(directory, destDir + Path.GetFileName(directory));
-        foreach (string file in Directory.GetFiles(srcDir))
+        string destFile = destDir + Path.GetFileName(file);
+        if (File.Exists(destFile))
         {
-          string str = destDir + Path.GetFileName(file);
-          if (File.Exists(str))
-          {
-            DateTime lastWriteTime = File.GetLastWriteTime(file);
-            DateTime dest = File.GetLastWriteTime(str);
-            if (lastWriteTime <= dest)
-              continue;
-          }
-          File.Copy(file, str, true);
+          if (File.GetLastWriteTime(file) <= File.GetLastWriteTime(destFile))
+            continue;
         }
-      }
-      catch
-      {
-        throw;
+        File.Copy(file, destFile, true);
       }
     }
 
@@ -68,8 +59,7 @@ namespace Extensions.IO
       string path,
       string filepattern)
     {
-      string[] files = Directory.GetFiles(path, filepattern);
-      FileEx.FileList.AddRange((IEnumerable<string>) files);
+      FileEx.FileList.AddRange(Directory.GetFiles(path, filepattern));
       foreach (string directory in Directory.GetDirectories(path))
         FileEx.RecursiveGetFileList(directory, filepattern);
     }
@@ -116,17 +106,12 @@ namespace Extensions.IO
         return 0;
       if (s == string.Empty)
         return 0;
-      char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
-      int num = 1;
-      foreach (char ch in invalidFileNameChars)
+      foreach (char ch in Path.GetInvalidFileNameChars())
       {
         if (s.IndexOf(ch) >= 0)
-        {
-          num = -1;
-          break;
-        }
+          return -1;
       }
-      return num;
+      return 1;
     }
   }
 }
