@@ -23,8 +23,7 @@ namespace Rcb4
         {
             // A new instance is an all-clear register. Byte 0 reads as switches OFF, a 10 ms frame
             // and 115200 baud. Byte 1 reads as no flags, 115200 ICS baud and the LED off.
-            byte[] buf = new byte[] { 0x00, 0x00 };
-            AddRange(buf);
+            AddRange(new byte[] { 0x00, 0x00 });
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Rcb4{
     /// <summary>
     /// This is int.MaxValue, so it can never collide with a real 16-bit position or trim.
     /// </summary>
-    public const int DoNothing                = 2147483647; // Value used to control but do not change
+    public const int DoNothing                = int.MaxValue; // Value used to control but do not change
 
     public const int MaxRamAddress            = 1167; // there is 1167 bytes in RAM
     /// <summary>
@@ -272,8 +272,8 @@ namespace Rcb4{
       // Each channel takes two bytes, so channels 0 to 10 give 22 bytes, matching AdcDataCount,
       // and channel 3 starts at 34 + 6 = 40. The range checks keep the count at most 22, so the
       // byte cast cannot wrap.
-      byte data_count = (byte)((end - start + 1) * 2);
-      return Command.MoveRamToCom(AdcRamAddress + start * 2, data_count);
+      byte data_count = (byte)((end - start + 1) * AdcSingleDataCount);
+      return Command.MoveRamToCom(AdcRamAddress + start * AdcSingleDataCount, data_count);
     }
 
     public static byte[] AdRead(int port)
@@ -281,7 +281,7 @@ namespace Rcb4{
       if (port < 0 || port > 10) {
         throw new ArgumentOutOfRangeException();
       }
-      return Command.MoveRamToCom(AdcRamAddress + port * 2, 2);
+      return Command.MoveRamToCom(AdcRamAddress + port * AdcSingleDataCount, AdcSingleDataCount);
     }
 
     public static byte[] AdReadAll()
@@ -299,8 +299,8 @@ namespace Rcb4{
       }
       // This uses the same two-byte layout as the ADC read, but on the reference block starting at
       // RAM 12.
-      byte data_count = (byte)((end - start + 1) * 2);
-      return Command.MoveRamToCom(AdrRamAddress + start * 2, data_count);
+      byte data_count = (byte)((end - start + 1) * AdrSingleDataCount);
+      return Command.MoveRamToCom(AdrRamAddress + start * AdrSingleDataCount, data_count);
 
     }
     public static byte[] AdReferenceRead(int port)
@@ -308,7 +308,7 @@ namespace Rcb4{
       if (port < 0 || port > 10) {
         throw new ArgumentOutOfRangeException();
       }
-      return Command.MoveRamToCom(AdrRamAddress + port * 2, 2);
+      return Command.MoveRamToCom(AdrRamAddress + port * AdrSingleDataCount, AdrSingleDataCount);
     }
 
     public static byte[] AdReferenceReadAll()
@@ -318,7 +318,7 @@ namespace Rcb4{
 
     public static byte[] PioRead()
     {
-      return Command.MoveRamToCom(PioAddress, 2);
+      return Command.MoveRamToCom(PioAddress, PioDataCount);
     }
 
     public static byte[] PioWrite(byte pio_l, byte pio_h)
